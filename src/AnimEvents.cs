@@ -50,7 +50,7 @@ public class AnimEvents : MonoBehaviour {
     {
         // Each event call raises the stored value by 0.2.
         thermometerValue += 0.2;
-        thermometerText.text = Math.Round((thermometerValue + 0.2), 1).ToString();
+        thermometerText.text = Math.Round(thermometerValue, 1).ToString();
     }
 
 

@@ -153,8 +153,8 @@ public class CleanUpLevelManager : MonoBehaviour {
     }
     public void PuzzlePiece()
     {
-        Debug.Log("PuzzlePiece" + fishesFed);
         puzzlePieces++;
+        Debug.Log("PuzzlePiece" + puzzlePieces);
         if (puzzlePieces >= puzzlePiecesToSolve)
         {
             puzzle.GetComponent<Button>().enabled = false;

@@ -160,16 +160,13 @@ public class DoctorLevelManager : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// Only hides the lock overlays on patients; pop-up tools also get their buttons made
-    /// interactable again.
-    /// </summary>
     public void UnlockAllItems()
     {
         //Prvo otkljucaj odgovarajuce karaktere
         for (int i = 0; i < charSelectHolder.childCount; i++)
         {
             charSelectHolder.GetChild(i).GetChild(1).gameObject.SetActive(false);
+            charSelectHolder.GetChild(i).GetComponent<Button>().interactable = true;
         }
         UnlockPopUpItems();
     }

@@ -67,6 +67,7 @@ public class DoctorTutorial : MonoBehaviour {
 
         yield return new WaitForSeconds(3.2f);
         //Namestiti ruku miska preko prvog nezavrsenog itema
+        currentObject = null;
         for (int i = 0; i < itemsHolder.childCount; i++)
         {
             go = itemsHolder.GetChild(i).gameObject;
@@ -110,7 +111,8 @@ public class DoctorTutorial : MonoBehaviour {
             }
         }
 
-        // If no unfinished item is found, the hand still shows, at its last position.
+        // The hand shows only when an unfinished item was found.
+        if (currentObject == null) yield break;
         yield return new WaitForSeconds(0.5f);
         hand.SetActive(true);
         GetComponent<Animator>().Play("HandTapAndDrag");

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// Shows a lock over each dress-up item that is not yet unlocked, one pass per category holder,
@@ -79,31 +80,37 @@ public class DressUpLockLogic : MonoBehaviour
         for (int i = 0; i < itemsHolderTiara.childCount; i++)
         {
             itemsHolderTiara.GetChild(i).Find("LockBG").gameObject.SetActive(false);
+            itemsHolderTiara.GetChild(i).GetComponent<Button>().interactable = true;
         }
 
         for (int i = 0; i < itemsHolderHair.childCount; i++)
         {
             itemsHolderHair.GetChild(i).Find("LockBG").gameObject.SetActive(false);
+            itemsHolderHair.GetChild(i).GetComponent<Button>().interactable = true;
         }
 
         for (int i = 0; i < itemsHolderEarrings.childCount; i++)
         {
             itemsHolderEarrings.GetChild(i).Find("LockBG").gameObject.SetActive(false);
+            itemsHolderEarrings.GetChild(i).GetComponent<Button>().interactable = true;
         }
 
         for (int i = 0; i < itemsHolderNecklace.childCount; i++)
         {
             itemsHolderNecklace.GetChild(i).Find("LockBG").gameObject.SetActive(false);
+            itemsHolderNecklace.GetChild(i).GetComponent<Button>().interactable = true;
         }
 
         for (int i = 0; i < itemsHolderSwimsuit.childCount; i++)
         {
             itemsHolderSwimsuit.GetChild(i).Find("LockBG").gameObject.SetActive(false);
+            itemsHolderSwimsuit.GetChild(i).GetComponent<Button>().interactable = true;
         }
 
         for (int i = 0; i < itemsHolderTail.childCount; i++)
         {
             itemsHolderTail.GetChild(i).Find("LockBG").gameObject.SetActive(false);
+            itemsHolderTail.GetChild(i).GetComponent<Button>().interactable = true;
         }
     }
 }

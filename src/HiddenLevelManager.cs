@@ -176,9 +176,8 @@ public class HiddenLevelManager : MonoBehaviour {
             }		
         }
 
-		// Runs even while paused. Removing at i shifts the next entry into slot i and it is not
-		// checked until the next frame, so only some old entries go in one pass.
-		for(int i=0; i<taps.Count; i++)
+		// Runs even while paused.
+		for(int i=taps.Count-1; i>=0; i--)
 		{
 			if (taps [i] <= Time.timeSinceLevelLoad - 3f) {
 				taps.RemoveAt (i);
