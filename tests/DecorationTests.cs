@@ -2,6 +2,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Scene;
 
 public class DecorationTests : GameTest
 {
@@ -9,77 +10,17 @@ public class DecorationTests : GameTest
     Transform tank, canvas, fishButtons, decoButtons;
     GameObject bin;
 
-    /// <summary>
-    /// The Decoration scene's objects: the tank (with the deco placeholders as child 0, unless
-    /// decosInTank is false, and Sand), 20 fish and 20 deco buttons with their locks, the footer with
-    /// the trash bin, Canvas/TopLimit and a fish prefab.
-    /// </summary>
-    void Aquarium(bool decosInTank = true)
+    /// <summary>The Decoration scene, loaded as the game loads it.</summary>
+    void Aquarium()
     {
         Application.LoadLevel("Decoration");
         Host.Frame();
-        canvas = Add<MenuManager>("Canvas").transform;
-        var footer = Obj("Footer", canvas).transform;
-        foreach (string n in new[] { "ShopButton", "ClearButton", "HomeButtonCheck" }) Obj(n, footer, typeof(Button));
-        bin = At(Obj("TrashBin", footer, typeof(Animator), typeof(Collider2D)), 0, -500, 100);
-        At(Obj("TopLimit", canvas), 0, 400);
-        tank = Obj("InsideTank", Obj("MainFishTank", canvas).transform, typeof(Animator)).transform;
-        ((RectTransform)tank).sizeDelta = new Vector2(800, 600);
-        var decos = Obj("Decos", decosInTank ? tank : canvas).transform;
-        Obj("Sand", tank);
-
-        var prefab = Obj("Fish", Obj("Prefabs").transform, typeof(Collider2D), typeof(ObjectMovementScript), typeof(FishDragScript));
-        prefab.transform.parent.gameObject.SetActive(false);
-        prefab.tag = "Fish";
-        prefab.GetComponent<Collider2D>().size = new Vector2(40, 40);
-        var movement = prefab.GetComponent<ObjectMovementScript>();
-        movement.setParentAsBorder = true;
-        movement.borderOffset = 50;
-        movement.movementSpeed = 1;
-        movement.redirectTimeMin = 1;
-        movement.redirectTimeMax = 3;
-        prefab.GetComponent<FishDragScript>().draggingSpeed = 10;
-        Obj("Body", prefab.transform, typeof(Animator));
-
-        manager = Add<DecorationManager>("DecorationManager");
-        manager.mermaidHolder = Mermaid();
-        manager.fishParent = tank;
-        manager.sparkle = Obj("Sparkle", null, typeof(ParticleSystem)).transform;
-        manager.fishPrefabs = new[] { prefab, Object.Instantiate(prefab, Vector3.zero, Quaternion.identity) };
-        manager.fishPrefabs[1].transform.SetParent(prefab.transform.parent);
-        manager.fishPrefabs[1].GetComponent<FishDragScript>().siblingIndex = 1;
-        manager.emptySprite = new Sprite();
-        manager.decoSprites = Enumerable.Range(0, 20).Select(i => new Sprite { name = "Deco" + i }).ToArray();
-        manager.decoPlaceHolders = Enumerable.Range(0, 5).Select(i =>
-        {
-            var holder = Obj("PlaceHolder" + i, decos, typeof(Image));
-            Obj("Particles0", holder.transform, typeof(ParticleSystem));
-            Obj("Particles1", holder.transform, typeof(ParticleSystem));
-            return holder.transform;
-        }).ToArray();
-        fishButtons = manager.fishButtonsHolder = Buttons("FishContent");
-        decoButtons = manager.decosButtonsHolder = Buttons("DecoContent");
-        foreach (Transform b in fishButtons)
-        {
-            var spawner = b.gameObject.AddComponent<InstantiateFishScript>();
-            spawner.prefab = prefab;
-            b.GetComponent<Button>().onClick.AddListener(spawner.InstantiateFishPrefab);
-        }
-    }
-
-    /// <summary>20 buttons under ScrollView/Viewport/name, each with an icon, a lock and a selection marker.</summary>
-    Transform Buttons(string name)
-    {
-        var scroll = Obj(name + "Scroll", canvas, typeof(ScrollRect));
-        var content = Obj(name, Obj("Viewport", scroll.transform).transform).transform;
-        for (int i = 0; i < 20; i++)
-        {
-            var button = Obj("Button" + i, content, typeof(Button));
-            Obj("Icon", button.transform);
-            Lock("Lock", button.transform).gameObject.SetActive(false);
-            Obj("Selected", button.transform).SetActive(false);
-        }
-        return content;
+        manager = Scene.Decoration();
+        tank = manager.fishParent;
+        canvas = GameObject.Find("Canvas").transform;
+        fishButtons = manager.fishButtonsHolder;
+        decoButtons = manager.decosButtonsHolder;
+        bin = GameObject.Find("Canvas/Footer/TrashBin");
     }
 
     Transform Fish(int index) => tank.GetChild(index);
@@ -270,7 +211,9 @@ public class DecorationTests : GameTest
     public void J10_TutorialLimitsButtonsUntilFishIsThrownAway()
     {
         GlobalVariables.decoTutorialShown = false;
-        Aquarium(decosInTank: false);
+        Aquarium();
+        // The tutorial's fish is the tank's second child, so the placeholders stand beside the tank here.
+        tank.GetChild(0).SetParent(canvas);
         var tutorial = Obj("DecorationTutorial", canvas, typeof(Animator), typeof(DecorationTutorial)).GetComponent<DecorationTutorial>();
         GameObject hand = Obj("Hand", tutorial.transform);
         tutorial.mainTank = tank;

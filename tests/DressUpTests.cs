@@ -2,6 +2,7 @@ using Anima2D;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Scene;
 
 public class DressUpTests : GameTest
 {
