@@ -25,6 +25,16 @@ public class DecorationTests : GameTest
 
     Transform Fish(int index) => tank.GetChild(index);
 
+    /// <summary>Picks a fish up, carries it onto the trash bin and lets go.</summary>
+    void DropOnBin(GameObject fish)
+    {
+        Host.Press(fish.transform.position, fish);
+        Host.Point(bin.transform.position);
+        Host.Run(2);
+        Host.Release(bin.transform.position, fish);
+        Host.Frame();
+    }
+
     [Fact]
     public void J6_LocksDisableItemsAndType2OpensShop()
     {
@@ -197,11 +207,7 @@ public class DecorationTests : GameTest
         Assert.Same(tank, fish.transform.parent);
         Assert.False(fish.GetComponent<FishDragScript>().isHoldingItem);
 
-        Host.Press(fish.transform.position, fish);
-        Host.Point(bin.transform.position);
-        Host.Run(2);
-        Host.Release(bin.transform.position, fish);
-        Host.Frame();
+        DropOnBin(fish);
         Assert.True(fish == null);
         Assert.Equal(1, GlobalVariables.fishIndexes[0]);
         Assert.Equal(3, tank.childCount);
@@ -250,11 +256,7 @@ public class DecorationTests : GameTest
         tutorial.StopAnimateHand();
         Assert.Equal(fish.transform.position, tutorial.transform.position);
 
-        Host.Press(fish.transform.position, fish);
-        Host.Point(bin.transform.position);
-        Host.Run(2);
-        Host.Release(bin.transform.position, fish);
-        Host.Frame();
+        DropOnBin(fish);
         Assert.True(fish == null);
         Assert.True(GlobalVariables.decoTutorialShown);
         Assert.False(hand.activeSelf);
