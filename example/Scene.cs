@@ -52,8 +52,8 @@ public static class Scene
 
     /// <summary>
     /// The Decoration scene: the tank (deco placeholders as child 0, then Sand), 20 fish buttons that
-    /// spawn their fish and 20 deco buttons that set their decoration, each with its lock, the footer
-    /// with the trash bin, Canvas/TopLimit and the fish prefabs.
+    /// spawn their fish through the manager and 20 deco buttons that set their decoration, each with
+    /// its lock, the footer with the trash bin, Canvas/TopLimit and the fish prefabs.
     /// </summary>
     public static DecorationManager Decoration()
     {
@@ -87,10 +87,8 @@ public static class Scene
         manager.decosButtonsHolder = Buttons("DecoContent", canvas);
         for (int i = 0; i < 20; i++)
         {
-            var spawner = manager.fishButtonsHolder.GetChild(i).gameObject.AddComponent<InstantiateFishScript>();
-            spawner.prefab = manager.fishPrefabs[i];
-            manager.fishButtonsHolder.GetChild(i).GetComponent<Button>().onClick.AddListener(spawner.InstantiateFishPrefab);
             int index = i;
+            manager.fishButtonsHolder.GetChild(i).GetComponent<Button>().onClick.AddListener(() => manager.InstantiateFishPrefab(index));
             manager.decosButtonsHolder.GetChild(i).GetComponent<Button>().onClick.AddListener(() => manager.SetDeco(index));
         }
         return manager;

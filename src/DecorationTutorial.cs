@@ -49,8 +49,9 @@ public class DecorationTutorial : MonoBehaviour
         if(!GlobalVariables.decoTutorialShown)
         {
             fishContentHolder.GetChild(0).GetComponent<Button>().interactable = false;
-            // Assumes the fish to demonstrate with is the tank's second child.
-            fish = mainTank.GetChild(1);
+            // The fish to demonstrate with is the one fish button 0 has just added: the tank's last
+            // child.
+            fish = mainTank.GetChild(mainTank.childCount - 1);
             hand.SetActive(false);
 
             // Invoked by name, so the string must match the method name. The 1 second delay comes
@@ -75,7 +76,7 @@ public class DecorationTutorial : MonoBehaviour
     {
         // Movement stays off because FishDragScript only re-enables it after the tutorial flag is
         // set. This keeps the fish under the hand.
-        mainTank.GetChild(1).GetComponent<ObjectMovementScript>().enabled = false;
+        fish.GetComponent<ObjectMovementScript>().enabled = false;
         
         transform.position = fish.position;
         hand.SetActive(true);

@@ -108,7 +108,7 @@ public class DecorationTests : GameTest
         Assert.All(GlobalVariables.decoIndexes, n => Assert.Equal(-1, n));
         Assert.Same(manager.emptySprite, manager.decoPlaceHolders[2].GetComponent<Image>().sprite);
 
-        for (int i = 0; i < 31; i++) manager.InstantiateFishPrefab(0);
+        for (int i = 0; i < 31; i++) fishButtons.GetChild(0).GetComponent<Button>().onClick.Invoke();
         Assert.Equal(32, tank.childCount);
         Assert.Equal(30, GlobalVariables.fishIndexes[0]);
         Assert.True(Playing(tank.GetComponent<Animator>(), "AquariumFull"));
@@ -218,8 +218,6 @@ public class DecorationTests : GameTest
     {
         GlobalVariables.decoTutorialShown = false;
         Aquarium();
-        // The tutorial's fish is the tank's second child, so the placeholders stand beside the tank here.
-        tank.GetChild(0).SetParent(canvas);
         var tutorial = Obj("DecorationTutorial", canvas, typeof(Animator), typeof(DecorationTutorial)).GetComponent<DecorationTutorial>();
         GameObject hand = Obj("Hand", tutorial.transform);
         tutorial.mainTank = tank;
@@ -245,7 +243,7 @@ public class DecorationTests : GameTest
         first.onClick.Invoke();
         Assert.False(first.interactable);
         Assert.Equal(0, GlobalVariables.fishIndexes[0]);
-        GameObject fish = Fish(1).gameObject;
+        GameObject fish = Fish(2).gameObject;
         Host.Run(1.1f);
         Assert.False(fish.GetComponent<ObjectMovementScript>().enabled);
         Assert.Equal(fish.transform.position, tutorial.transform.position);
