@@ -132,7 +132,7 @@ public class GlobalVariables : MonoBehaviour {
 	string decorationFullString = "01100101011101100101#01110101011001110110";
 	string doctorFullString = "01101#000111#000111#000111";
 	string dressUpFullString = "0110110#010110#010011#01101110#011011010101#01010";
-	string dressUpClothesString = "0#0#0#0#0#0";
+	string dressUpClothesString = "0#5#0#0#0#4";
 
 	private void Awake () {
 		// Keeps this object alive across scene loads so OnApplicationPause keeps firing.
@@ -150,6 +150,8 @@ public class GlobalVariables : MonoBehaviour {
 			LoadDoctorString ();
 			LoadDressUpString ();
 		}
+		// The outfit is not a lock, so it loads whatever unlockAll is.
+		LoadDressUpClothesString ();
 	}
 
 	#region LOGIC FOR SAVE AND LOAD

@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using Anima2D;
 using UnityEngine;
 using UnityEngine.UI;
@@ -29,32 +31,51 @@ public class DressUpTests : GameTest
         return holder;
     }
 
+    static T[] Six<T>() where T : new() => Enumerable.Range(0, 6).Select(_ => new T()).ToArray();
+
+    /// <summary>"DressUp" loaded, with the character: six items of each kind, its slots and two category panels.</summary>
+    static DressUpLogic Character()
+    {
+        Application.LoadLevel("DressUp");
+        Host.Frame();
+        var character = Obj("Character", null, typeof(CharacterSetUp), typeof(DressUpLogic));
+        var setUp = character.GetComponent<CharacterSetUp>();
+        setUp.tiara = Six<Sprite>(); setUp.earrings = Six<Sprite>(); setUp.necklace = Six<Sprite>(); setUp.Swimsuits = Six<Sprite>();
+        setUp.hairFront = Six<SpriteMesh>(); setUp.hairBack = Six<SpriteMesh>(); setUp.tails = Six<SpriteMesh>();
+        var logic = character.GetComponent<DressUpLogic>();
+        logic.Character = new DressUpLogic.CharacterStruct
+        {
+            tiara = Part<SpriteRenderer>("Tiara"), hairFront = Part<SpriteMeshInstance>("HairFront"), hairBack = Part<SpriteMeshInstance>("HairBack"),
+            earringsLeft = Part<SpriteRenderer>("EarringLeft"), earringsRight = Part<SpriteRenderer>("EarringRight"),
+            necklace = Part<SpriteRenderer>("Necklace"), swimsuit = Part<SpriteRenderer>("Swimsuit"), tail = Part<SpriteMeshInstance>("Tail"),
+        };
+        logic.categoryTiaraAnimator = Add<Animator>("TiaraPanel");
+        logic.categoryHairAnimator = Add<Animator>("HairPanel");
+        logic.categoryTiaraButton = CategoryButton("TiaraButton");
+        logic.categoryHairButton = CategoryButton("HairButton");
+        return logic;
+    }
+
+    /// <summary>The item index each slot shows: tiara, hair front and back, both earrings, necklace, swimsuit, tail.</summary>
+    static int[] Outfit(DressUpLogic logic)
+    {
+        var s = logic.GetComponent<CharacterSetUp>();
+        var c = logic.Character;
+        return new[] { Array.IndexOf(s.tiara, c.tiara.sprite), Array.IndexOf(s.hairFront, c.hairFront.spriteMesh), Array.IndexOf(s.hairBack, c.hairBack.spriteMesh),
+            Array.IndexOf(s.earrings, c.earringsLeft.sprite), Array.IndexOf(s.earrings, c.earringsRight.sprite), Array.IndexOf(s.necklace, c.necklace.sprite),
+            Array.IndexOf(s.Swimsuits, c.swimsuit.sprite), Array.IndexOf(s.tails, c.tail.spriteMesh) };
+    }
+
     [Fact]
     public void J14_ItemsChangeOneCategoryOpensAndLocksLift()
     {
+        Add<GlobalVariables>("GlobalVariables");
         GlobalVariables.unlockAll = false;
         GlobalVariables.LOCK_dressUpTiaras = new[] { 0, 1 };
         GlobalVariables.LOCK_dressUpHairs = new[] { 0, 2 };
         GlobalVariables.LOCK_dressUpEarrings = GlobalVariables.LOCK_dressUpNecklaces = GlobalVariables.LOCK_dressUpSwimsuits = new[] { 0, 0 };
         GlobalVariables.LOCK_dressUpTails = new[] { 1, 0 };
-        Application.LoadLevel("DressUp");
-        Host.Frame();
-
-        var character = Obj("Character", null, typeof(CharacterSetUp), typeof(DressUpLogic));
-        var setUp = character.GetComponent<CharacterSetUp>();
-        setUp.tiara = new[] { new Sprite(), new Sprite() };
-        setUp.Swimsuits = new[] { new Sprite(), new Sprite() };
-        setUp.hairFront = new[] { new SpriteMesh(), new SpriteMesh() };
-        setUp.hairBack = new[] { new SpriteMesh(), new SpriteMesh() };
-        var logic = character.GetComponent<DressUpLogic>();
-        logic.Character.tiara = Part<SpriteRenderer>("Tiara");
-        logic.Character.swimsuit = Part<SpriteRenderer>("Swimsuit");
-        logic.Character.hairFront = Part<SpriteMeshInstance>("HairFront");
-        logic.Character.hairBack = Part<SpriteMeshInstance>("HairBack");
-        logic.categoryTiaraAnimator = Add<Animator>("TiaraPanel");
-        logic.categoryHairAnimator = Add<Animator>("HairPanel");
-        logic.categoryTiaraButton = CategoryButton("TiaraButton");
-        logic.categoryHairButton = CategoryButton("HairButton");
+        DressUpLogic logic = Character();
 
         var locks = Add<DressUpLockLogic>("LockLogic");
         locks.itemsHolderTiara = Items("Tiaras");
@@ -66,13 +87,11 @@ public class DressUpTests : GameTest
         Host.Frame();
 
         Assert.True(Playing(logic.categoryHairAnimator, "Arive"));
+        Assert.Equal(new[] { 0, 5, 5, 0, 0, 0, 0, 4 }, Outfit(logic));
         logic.ChangeTiara(1);
         logic.ChangeHair(1);
         logic.ChangeSwimsuit(1);
-        Assert.Same(setUp.tiara[1], logic.Character.tiara.sprite);
-        Assert.Same(setUp.hairFront[1], logic.Character.hairFront.spriteMesh);
-        Assert.Same(setUp.hairBack[1], logic.Character.hairBack.spriteMesh);
-        Assert.Same(setUp.Swimsuits[1], logic.Character.swimsuit.sprite);
+        Assert.Equal(new[] { 1, 1, 1, 0, 0, 0, 1, 4 }, Outfit(logic));
         Assert.Equal(new[] { 1, 1, 1 }, new[] { GlobalVariables.currentTiara, GlobalVariables.currentHair, GlobalVariables.currentSwimsuit });
         Assert.Equal(60, logic.Character.tiara.transform.GetChild(1).GetComponent<ParticleSystem>().particleCount);
 
@@ -92,5 +111,16 @@ public class DressUpTests : GameTest
         locks.UnlockAllItems();
         Assert.All(locked, item => Assert.True(item.GetComponent<Button>().interactable));
         Assert.All(locked, item => Assert.False(item.Find("LockBG").gameObject.activeSelf));
+
+        // Back in "DressUp" later, then paused, quit and started again: the outfit comes back.
+        logic = Character();
+        Host.Frame();
+        Assert.Equal(new[] { 1, 1, 1, 0, 0, 0, 1, 4 }, Outfit(logic));
+        Host.Pause(true);
+        Host.Reset();
+        Add<GlobalVariables>("GlobalVariables");
+        logic = Character();
+        Host.Frame();
+        Assert.Equal(new[] { 1, 1, 1, 0, 0, 0, 1, 4 }, Outfit(logic));
     }
 }

@@ -34,9 +34,7 @@ public class FlowTests : GameTest
     public void J2_LockTablesLoadAndOutfitSavesOnPauseInDressUp()
     {
         GlobalVariables.unlockAll = false;
-        GlobalVariables.currentTiara = GlobalVariables.currentEarrings = GlobalVariables.currentNecklace = GlobalVariables.currentSwimsuit = 0;
-        GlobalVariables.currentHair = 5;
-        GlobalVariables.currentTail = 4;
+        GlobalVariables.currentTiara = 2; // Awake puts the first-launch outfit back
         PlayerPrefs.SetString("DoctorLockString", "10000#1#22#012");
         var globals = Add<GlobalVariables>("GlobalVariables");
 
