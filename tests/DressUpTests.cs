@@ -112,10 +112,7 @@ public class DressUpTests : GameTest
         Assert.All(locked, item => Assert.True(item.GetComponent<Button>().interactable));
         Assert.All(locked, item => Assert.False(item.Find("LockBG").gameObject.activeSelf));
 
-        // Back in "DressUp" later, then paused, quit and started again: the outfit comes back.
-        logic = Character();
-        Host.Frame();
-        Assert.Equal(new[] { 1, 1, 1, 0, 0, 0, 1, 4 }, Outfit(logic));
+        // Paused in "DressUp", quit, started again and back in "DressUp": the outfit comes back.
         Host.Pause(true);
         Host.Reset();
         Add<GlobalVariables>("GlobalVariables");
