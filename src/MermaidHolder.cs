@@ -43,6 +43,9 @@ public class MermaidHolder : MonoBehaviour {
 	}
 
 	public void HideMermaid() {
+		// A pending show would bring her back after she is hidden.
+		if (showCoroutine != null)
+			StopCoroutine (showCoroutine);
 		StartCoroutine (this.HideMermaidCoroutine ());
 	}
 	

@@ -51,6 +51,8 @@ public class Scissors : DragableObject
         GameObject.Find("CleanUpLevelManager").GetComponent<CleanUpLevelManager>().NetCut();
         SoundManager.Instance.scissors.loop = false;
         SoundManager.Instance.scissors.Stop();
+        // A cut net takes no more cutting and is not highlighted again.
+        net.GetComponent<Collider2D>().enabled = false;
     }
 
     protected override void BeginDragMethod()

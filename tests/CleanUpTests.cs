@@ -157,8 +157,12 @@ public class CleanUpTests : GameTest
         DragTo(manager.scissors, nets[1], 2.5f);
         Assert.False(manager.fishesInNet[0].enabled);
         Host.Drag(manager.scissors.gameObject, nets[0].transform.position);
-        Host.Run(2.6f);
+        Host.Run(2.2f);
+        Host.EndDrag(manager.scissors.gameObject, Vector2.zero);
+        Host.BeginDrag(manager.scissors.gameObject, scissorsStart);
+        Host.Run(0.5f);
         Assert.True(manager.fishesInNet[0].enabled);
+        Assert.False(nets[0].transform.GetChild(1).gameObject.activeSelf);
         Assert.True(nets[1].GetComponent<Collider2D>().enabled);
         Host.Drag(manager.scissors.gameObject, nets[1].transform.position);
         Host.Run(2.7f);
