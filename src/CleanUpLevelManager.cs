@@ -80,15 +80,15 @@ public class CleanUpLevelManager : MonoBehaviour {
         // need at least one target, or indexing nets[0] fails.
         for (int i = 0; i < scissors.targets.Count; i++)
         {
-            nets[i] = scissors.targets[i].GetComponent<Collider2D>() as Collider2D;
+            nets[i] = scissors.targets[i].GetComponent<Collider2D>();
             nets[i].enabled = false;
         }
         nets[0].enabled = true;
 
-        for (int j = 0; j < objectsToScanHolder.transform.childCount; j++)
+        for (int j = 0; j < objectsToScanHolder.childCount; j++)
         {
             // Every child of ObjToScanHolder needs a first child with an Animator.
-            objectsToScanHolder.transform.GetChild(j).GetChild(0).GetComponent<Animator>().SetBool("IsHolding", true);
+            objectsToScanHolder.GetChild(j).GetChild(0).GetComponent<Animator>().SetBool("IsHolding", true);
         }
 
     }
@@ -157,7 +157,7 @@ public class CleanUpLevelManager : MonoBehaviour {
         Debug.Log("PuzzlePiece" + puzzlePieces);
         if (puzzlePieces >= puzzlePiecesToSolve)
         {
-            puzzle.GetComponent<Button>().enabled = false;
+            puzzle.enabled = false;
             // The exit stays disabled during the 0.8 s delay. ClosePuzzle restores it and runs its
             // click handlers to close the puzzle.
             puzzleExit.enabled = false;
@@ -218,7 +218,7 @@ public class CleanUpLevelManager : MonoBehaviour {
     void ClosePuzzle()
     {
         puzzleExit.enabled = true;
-        puzzleExit.GetComponent<Button>().onClick.Invoke();
+        puzzleExit.onClick.Invoke();
         puzzleOnScene.SetActive(true);
         puzzle.gameObject.SetActive(false);
         feaderProgressHolder.SetActive(true);

@@ -43,7 +43,7 @@ public class ClickItem : MonoBehaviour, IPointerDownHandler
         GetComponent<ItemDragScript>().enabled = true;
         GetComponent<HoldItemOverItem>().enabled = true;
         // miniGameCompleted already makes OnPointerDown do nothing.
-        GetComponent<ClickItem>().enabled = false;
+        enabled = false;
         // HoldItemOverItem must animate the real graphics now that the placeholder is hidden.
         GetComponent<HoldItemOverItem>().anim = actualItemGraphics.GetComponent<Animator>();
     }

@@ -163,7 +163,7 @@ public class DecorationManager : MonoBehaviour
                 // Saved only outside loading, because loading already reads from this array.
                 GlobalVariables.decoIndexes[tempIndex] = spriteIndex;
                 SoundManager.Instance.Play_inAppBought();
-                Debug.Log("DecoIndex pos: " + ((spriteIndex / itemsPerPlaceHolder)) + " value: " + spriteIndex);
+                Debug.Log("DecoIndex pos: " + tempIndex + " value: " + spriteIndex);
             }
         }
         else

@@ -101,7 +101,7 @@ public class DoctorLevelManager : MonoBehaviour
     {
         foreach (Transform t in innerItemsHolder)
         {
-            if (!(t.name.Contains("DoneMark")))
+            if (!t.name.Contains("DoneMark"))
                 t.gameObject.SetActive(false);
         }
 
@@ -118,7 +118,7 @@ public class DoctorLevelManager : MonoBehaviour
     /// </summary>
     void LockItems()
     {
-        if (!(GlobalVariables.unlockAll))
+        if (!GlobalVariables.unlockAll)
         {
             //prvo zakljucaj odgovarajuce karaktere
             for (int i = 0; i < charSelectHolder.childCount; i++)
@@ -205,7 +205,7 @@ public class DoctorLevelManager : MonoBehaviour
         // later patients read injuries one slot lower than their items.
         switch (index)
         {
-            case (1):
+            case 1:
                 patientHolder.GetChild(0).gameObject.SetActive(true);
                 characterAnimator = patientHolder.GetChild(0).GetChild(0).GetComponent<Animator>();
                 for (int i = 0; i < 3; i++)
@@ -214,7 +214,7 @@ public class DoctorLevelManager : MonoBehaviour
                     innerItemsHolder.GetChild(i).gameObject.SetActive(true);
                 }
                 break;
-            case (2):
+            case 2:
                 patientHolder.GetChild(1).gameObject.SetActive(true);
                 characterAnimator = patientHolder.GetChild(1).GetChild(0).GetComponent<Animator>();
                 for (int i = 3; i < 6; i++)
@@ -223,7 +223,7 @@ public class DoctorLevelManager : MonoBehaviour
                     innerItemsHolder.GetChild(i).gameObject.SetActive(true);
                 }
                 break;
-            case (3):
+            case 3:
                 patientHolder.GetChild(2).gameObject.SetActive(true);
                 characterAnimator = patientHolder.GetChild(2).GetChild(0).GetComponent<Animator>();
                 for (int i = 6; i < 9; i++)
@@ -233,7 +233,7 @@ public class DoctorLevelManager : MonoBehaviour
                 injuriesHolder.GetChild(6).gameObject.SetActive(true);
                 injuriesHolder.GetChild(7).gameObject.SetActive(true);
                 break;
-            case (4):
+            case 4:
                 patientHolder.GetChild(3).gameObject.SetActive(true);
                 characterAnimator = patientHolder.GetChild(3).GetChild(0).GetComponent<Animator>();
                 // Items 9-11 pair with injuries 8-10 because of the single-injury gap left by
@@ -244,7 +244,7 @@ public class DoctorLevelManager : MonoBehaviour
                     innerItemsHolder.GetChild(i).gameObject.SetActive(true);
                 }
                 break;
-            case (5):
+            case 5:
                 patientHolder.GetChild(4).gameObject.SetActive(true);
                 characterAnimator = patientHolder.GetChild(4).GetChild(0).GetComponent<Animator>();
                 // Items 12-14 pair with injuries 11-13; injuriesHolder needs at least 14 children

@@ -372,8 +372,7 @@ public class GlobalVariables : MonoBehaviour {
 	/// </summary>
 	void FillIntAray (int[] intArray) {
 		for (int i = 0; i < tempCharArray.Length; i ++) {
-			tempLockInt = int.Parse (tempCharArray [i].ToString ()); 
-			intArray [i] = tempLockInt;
+			intArray [i] = int.Parse (tempCharArray [i].ToString ());
 		}
 	}
 	
@@ -385,7 +384,6 @@ public class GlobalVariables : MonoBehaviour {
 	/// </summary>
 	static char[] tempCharArray;
 	static string[] tempStrings;
-	static int tempLockInt;
 
 	#endregion
 	

@@ -122,16 +122,16 @@ public class HiddenLevelManager : MonoBehaviour {
                 if (hit.collider != null)
                 {
                     Debug.Log("Hit: " + hit.collider.name);
-					if (hit.collider.gameObject.name == ("ItemImage"))
+					if (hit.collider.gameObject.name == "ItemImage")
 					{
                         //If the item that is pressed is on the list end miss is not triggered, otherwise miss is triggered
                         if (!CheckClickedItem(hit.collider.transform.parent.parent.GetSiblingIndex()))
                         {
-                            MissAnimation((Vector2)(Camera.main.ScreenToWorldPoint(Input.mousePosition)));
+                            MissAnimation(Camera.main.ScreenToWorldPoint(Input.mousePosition));
                             taps.Add(Time.timeSinceLevelLoad);
                         }
 					}
-                    else if (hit.collider.gameObject.name == ("ItemsToFind"))
+                    else if (hit.collider.gameObject.name == "ItemsToFind")
 					{
 						Debug.Log ("Scroll vertical normalized: " + itemsToFindHolder.parent.parent.GetComponent<ScrollRect>().verticalNormalizedPosition);
 						// Above 0.8 the list is at the top, so only the bottom arrow blinks; below
@@ -159,7 +159,7 @@ public class HiddenLevelManager : MonoBehaviour {
                 }
                 else
                 {
-					MissAnimation((Vector2)(Camera.main.ScreenToWorldPoint(Input.mousePosition)));
+					MissAnimation(Camera.main.ScreenToWorldPoint(Input.mousePosition));
 					taps.Add (Time.timeSinceLevelLoad);
                 }
 
@@ -198,7 +198,7 @@ public class HiddenLevelManager : MonoBehaviour {
 
             // Child i takes its transform from items[i]; the scale, rotation and sorting go on the
             // grandchild that holds the Canvas.
-            hiddenObjectsHolder.GetChild(i).transform.localPosition = levels[levelIndex].items[i].itemPosition;
+            hiddenObjectsHolder.GetChild(i).localPosition = levels[levelIndex].items[i].itemPosition;
             hiddenObjectsHolder.GetChild(i).GetChild(0).GetChild(0).localScale = levels[levelIndex].items[i].scale;
             hiddenObjectsHolder.GetChild(i).GetChild(0).GetChild(0).localRotation = levels[levelIndex].items[i].rotation;
             hiddenObjectsHolder.GetChild(i).GetChild(0).GetChild(0).GetComponent<Canvas>().sortingOrder = levels[levelIndex].items[i].orderInLayer;
