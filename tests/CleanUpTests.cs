@@ -114,7 +114,7 @@ public class CleanUpTests : GameTest
     }
 
     [Fact]
-    public void J15_EachToolDoesItsTaskAndPhasesAdvance()
+    public void EachToolDoesItsTaskAndPhasesAdvance()
     {
         CleanUp();
         Vector3 scissorsStart = manager.scissors.transform.position;

@@ -36,7 +36,7 @@ public class DecorationTests : GameTest
     }
 
     [Fact]
-    public void J6_LocksDisableItemsAndType2OpensShop()
+    public void LocksDisableItemsAndType2OpensShop()
     {
         var canvas = Add<MenuManager>("Canvas");
         var shop = PopUp("PopUpShop", Obj("PopUps", canvas.transform).transform);
@@ -64,7 +64,7 @@ public class DecorationTests : GameTest
     }
 
     [Fact]
-    public void J7_TankRestoresAddsClearsAndCapsFish()
+    public void TankRestoresAddsClearsAndCapsFish()
     {
         GlobalVariables.unlockAll = false;
         GlobalVariables.LOCK_decorationFishes = new int[20];
@@ -130,7 +130,7 @@ public class DecorationTests : GameTest
     }
 
     [Fact]
-    public void J8_FishSwimsInsideParentBorders()
+    public void FishSwimsInsideParentBorders()
     {
         Application.LoadLevel("Cleaning");
         Host.Frame();
@@ -172,7 +172,7 @@ public class DecorationTests : GameTest
     }
 
     [Fact]
-    public void J9_DroppedOnBinFishIsDestroyedElseReturns()
+    public void DroppedOnBinFishIsDestroyedElseReturns()
     {
         Aquarium();
         Host.Run(1.5f);
@@ -214,7 +214,7 @@ public class DecorationTests : GameTest
     }
 
     [Fact]
-    public void J10_TutorialLimitsButtonsUntilFishIsThrownAway()
+    public void TutorialLimitsButtonsUntilFishIsThrownAway()
     {
         GlobalVariables.decoTutorialShown = false;
         Aquarium();

@@ -89,7 +89,7 @@ public class DoctorTests : GameTest
     }
 
     [Fact]
-    public void J11_PatientSetUpShowsItsSetAndLocksFollowTables()
+    public void PatientSetUpShowsItsSetAndLocksFollowTables()
     {
         GlobalVariables.unlockAll = false;
         GlobalVariables.LOCK_doctorPatients = new[] { 0, 1, 2, 0, 0 };
@@ -132,7 +132,7 @@ public class DoctorTests : GameTest
     static int[] Shown(Transform holder) => Enumerable.Range(0, holder.childCount).Where(i => holder.GetChild(i).gameObject.activeSelf).ToArray();
 
     [Fact]
-    public void J12_ItemsTreatInjuriesUntilDoneButtonShows()
+    public void ItemsTreatInjuriesUntilDoneButtonShows()
     {
         Doctor();
         Host.Frame();
@@ -179,7 +179,7 @@ public class DoctorTests : GameTest
     }
 
     [Fact]
-    public void J13_HintHandPointsAtFirstUnfinishedItemOrItsPrerequisite()
+    public void HintHandPointsAtFirstUnfinishedItemOrItsPrerequisite()
     {
         Doctor();
         Host.Frame();

@@ -67,7 +67,7 @@ public class DressUpTests : GameTest
     }
 
     [Fact]
-    public void J14_ItemsChangeOneCategoryOpensAndLocksLift()
+    public void ItemsChangeOneCategoryOpensAndLocksLift()
     {
         Add<GlobalVariables>("GlobalVariables");
         GlobalVariables.unlockAll = false;

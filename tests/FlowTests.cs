@@ -8,7 +8,7 @@ using static Scene;
 public class FlowTests : GameTest
 {
     [Fact]
-    public void J1_ChosenSceneLoadsThroughLoadingScene()
+    public void ChosenSceneLoadsThroughLoadingScene()
     {
         var loaded = new List<string>();
         SceneManager.sceneLoaded = name =>
@@ -31,7 +31,7 @@ public class FlowTests : GameTest
     }
 
     [Fact]
-    public void J2_LockTablesLoadAndOutfitSavesOnPauseInDressUp()
+    public void LockTablesLoadAndOutfitSavesOnPauseInDressUp()
     {
         GlobalVariables.unlockAll = false;
         GlobalVariables.currentTiara = 2; // Awake puts the first-launch outfit back
@@ -65,7 +65,7 @@ public class FlowTests : GameTest
     }
 
     [Fact]
-    public void J3_PopUpOpensAndPanelsHide()
+    public void PopUpOpensAndPanelsHide()
     {
         var canvas = Add<MenuManager>("Canvas");
         var popUp = PopUp("PopUp", canvas.transform);
@@ -86,7 +86,7 @@ public class FlowTests : GameTest
     }
 
     [Fact]
-    public void J4_MermaidShowsAfterDelayAndDeparts()
+    public void MermaidShowsAfterDelayAndDeparts()
     {
         var mermaid = Mermaid();
         GameObject holder = mermaid.transform.GetChild(0).gameObject;
@@ -114,7 +114,7 @@ public class FlowTests : GameTest
     }
 
     [Fact]
-    public void J5_SoundsPlayByNameAndFromAnimationEvents()
+    public void SoundsPlayByNameAndFromAnimationEvents()
     {
         var events = Add<AnimEvents>("Anim");
         AudioSource click = sounds.transform.Find("ButtonClick").GetComponent<AudioSource>();
@@ -136,7 +136,7 @@ public class FlowTests : GameTest
     }
 
     [Fact]
-    public void J17_AnimationEventHelpers()
+    public void AnimationEventHelpers()
     {
         var item = Obj("Item", null, typeof(Canvas));
         var events = Obj("Anim", item.transform, typeof(AnimEvents)).GetComponent<AnimEvents>();

@@ -74,7 +74,7 @@ public class HiddenTests : GameTest
     void Find(int listIndex) => Tap(objects.GetChild(Listed(listIndex)).GetChild(0).GetChild(0).position);
 
     [Fact]
-    public void J16_ListedItemsAreFoundWithHintsAndMisses()
+    public void ListedItemsAreFoundWithHintsAndMisses()
     {
         Hidden();
         int level = GlobalVariables.levelIndex;
