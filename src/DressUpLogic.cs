@@ -25,11 +25,11 @@ public class DressUpLogic : MonoBehaviour
         public SpriteMeshInstance tail;
 	}
 
+    private int nmbclick = 0;
     /// <summary>
     /// Category codes: 0 means none shown, then 1 tiara, 2 hair, 3 earrings, 4 necklace, 5
     /// swimsuit, 6 tail.
     /// </summary>
-    private int nmbclick = 0;
     private int currentCategory = 0;
     /// <summary>
     /// Half-transparent white marks a category button that is not selected.
